@@ -258,9 +258,7 @@ public class PlayerManager : MonoBehaviour
 
         for (int i = orbsColorList.Count - 1; i > 0; i--)
         {
-            // The upper bound is exclusive, so an element never swaps with itself; for 3 colours
-            // only 2 of the 6 orders can come out.
-            int rng = Random.Range(0, i);
+            int rng = Random.Range(0, i + 1);
             OrbType value = orbsColorList[i];
             orbsColorList[i] = orbsColorList[rng];
             orbsColorList[rng] = value;

@@ -1,0 +1,5 @@
+public enum MenuPages
+{
+    MainPage,
+    InGamePage
+}

@@ -1,0 +1,6 @@
+public enum OrbType
+{
+    Blue,
+    Purple,
+    Yellow
+}
