@@ -56,6 +56,14 @@ public class GameTests
         Run("skip", "wait 0.02");
     }
 
+    private void ScoreOneAndEndTheSession()
+    {
+        Run("play", "wait 1.1");
+        TapFor(true);
+        Run("hit", "wait 2");
+        PlaySession();
+    }
+
     private float TargetSpeed()
     {
         return scene.targets.Where(o => o.gameObject.activeSelf).Min(o => o.GetComponent<Rigidbody2D>().velocity.y);
@@ -219,10 +227,7 @@ public class GameTests
     {
         scene.game.userData.BestScore = 5;
         scene.Frame();
-        Run("play", "wait 1.1");
-        TapFor(true);
-        Run("hit", "wait 2");
-        PlaySession();
+        ScoreOneAndEndTheSession();
 
         Assert.Equal(1, scene.game.userData.Score);
         Assert.Equal(5, scene.game.userData.BestScore);
@@ -238,10 +243,7 @@ public class GameTests
     public void TheLeaderboardShowsTheBestPosted()
     {
         scene.Frame();
-        Run("play", "wait 1.1");
-        TapFor(true);
-        Run("hit", "wait 2");
-        PlaySession();
+        ScoreOneAndEndTheSession();
 
         Assert.Equal(1, scene.game.userData.BestScore);
         Assert.Contains("[leaderboard best-score] best: 1", Output(() => Run("leaderboard")));
