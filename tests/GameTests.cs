@@ -61,7 +61,8 @@ public class GameTests
         Run("play", "wait 1.1");
         TapFor(true);
         Run("hit", "wait 2");
-        PlaySession();
+        TapFor(false);
+        Run("hit", "skip", "wait 0.02");
     }
 
     private float TargetSpeed()
