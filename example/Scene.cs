@@ -170,8 +170,9 @@ public class Scene
             List<ParticleSystem> particles = new List<ParticleSystem>();
             for (int i = 0; i < 2; i++)
                 particles.Add(NewObject("Particles" + i, fxObject).AddComponent<ParticleSystem>());
-            Set(fxObject.AddComponent<OrbFX>(), "fxParticles", particles);
-            Set(orb, fx, fxObject.GetComponent<OrbFX>());
+            OrbFX orbFX = fxObject.AddComponent<OrbFX>();
+            Set(orbFX, "fxParticles", particles);
+            Set(orb, fx, orbFX);
         }
         gameObject.AddComponent<Collider2D>();
         if (!(orb is BigOrb))
