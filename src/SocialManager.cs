@@ -15,8 +15,11 @@ public class SocialManager : MonoBehaviour
 
     void Start()
     {
-                // The Android handler is always used, whatever the build platform.
-                socialHandler = new SocialAndroid();
+#if UNITY_ANDROID
+        socialHandler = new SocialAndroid();
+#elif UNITY_IOS
+        socialHandler = new SocialIOS();
+#endif
         Initialize();
     }
 
@@ -64,7 +67,10 @@ public class SocialManager : MonoBehaviour
 
     private string GetLdbIdsFrom()
     {
-        // Always the Android id, matching the handler chosen in Start.
+#if UNITY_ANDROID
         return androidBest;
+#elif UNITY_IOS
+        return iosBest;
+#endif
     }
 }
